@@ -4,7 +4,6 @@ using EnvDTE;
 using EnvDTE80;
 using Microsoft.VisualStudio.CommandBars;
 using System.Windows.Forms;
-using DorlaNix.Logic.Connection;
 
 namespace DorlaNix
 {

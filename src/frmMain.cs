@@ -102,15 +102,16 @@ namespace DorlaNix
 
             _sProjectPath = ProjectPath;
 
-            // These sizes are taken after InitializeComponent, so the full size is the designer's
-            // 456x538. The compact size keeps that width and cuts the height to 330.
-            this._previewSize = new Size(this.ClientSize.Width, this.ClientSize.Height);
-            this._noPreviewSize = new Size(this.ClientSize.Width, 330);
             this.res = new cScreenRes();
         }
 
         void FrmMainLoad(object sender, EventArgs e)
         {
+            // These sizes are taken on Load, after the form is scaled to its font, so the full size
+            // is the designer's 456x538 as scaled. The compact size keeps that width and cuts the
+            // height just above the progress bar.
+            this._previewSize = new Size(this.ClientSize.Width, this.ClientSize.Height);
+            this._noPreviewSize = new Size(this.ClientSize.Width, this.pgCreate.Top - 1);
             EnablePreview(cConfiguration.Preview.Enabled);
             cScreenRes res = new cScreenRes();
             this.InitControl();
@@ -323,9 +324,8 @@ namespace DorlaNix
                 MessageBox.Show(this, "", frmMain.sInfo);
                 return;
             }
-            // The compact height of 330 ends just above the progress bar at y 331 and the log at y
-            // 343. The view is expanded so that the progress and log written during generation can
-            // be seen.
+            // The compact height ends just above the progress bar and the log. The view is expanded
+            // so that the progress and log written during generation can be seen.
             if (!this._enablePreview)
             {
                 this.EnablePreview(!this._enablePreview);

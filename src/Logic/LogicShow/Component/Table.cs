@@ -571,7 +571,7 @@ namespace DorlaNix.Logic.LogicShow.Component
 
 		private void miDelRelate_Click(object sender, System.EventArgs e)
 		{
-			DorlaNix.Logic.LogicShow.Component.ComponentForCom.frmLocalShow frm = new ComponentForCom.frmLocalShow(this.alLocal , this.Name);
+			DorlaNix.frmLocalShow frm = new DorlaNix.frmLocalShow(this.alLocal , this.Name);
 			frm.ShowDialog(this);
 		}
 

@@ -28,7 +28,8 @@ namespace DorlaNix.Logic.TableLogic.Collect
             One_One = 0,
             One_More = 1,
             More_One = 2,
-            More_More = 3
+            More_More = 3,
+            None = 4
         }
         #endregion
 

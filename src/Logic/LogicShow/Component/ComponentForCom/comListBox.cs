@@ -110,9 +110,9 @@ namespace DorlaNix.Logic.LogicShow.Component.ComponentForCom
                 string[] tabInfo = sTabRelTabName.Split('_');
                 for (int i = 0; i < frmDraw.Controls.Count; i++)
                 {
-                    // Only DorlaNix.Table controls are matched by Name; other controls on the form
+                    // Only Table controls are matched by Name; other controls on the form
                     // are ignored.
-                    if (frmDraw.Controls[i] is DorlaNix.Table)
+                    if (frmDraw.Controls[i] is DorlaNix.Logic.LogicShow.Component.Table)
                     {
                         if (tabInfo[0] == frmDraw.Controls[i].Name)
                         {
