@@ -372,10 +372,10 @@ namespace DorlaNix.Create
                             if (s.Length < 11) continue;
                             if (s.Substring(0, 11) == "PRIMARY KEY")
                             {
-                                // A column is marked as key only when constraint_keys equals its
-                                // name exactly. Rows for other primary-key constraints mark it
-                                // "no".
-                                if (ds.Tables[rescolumn].Rows[i]["Column_Name"].ToString() == mText)
+                                // A column is marked as key when constraint_keys, a list such as
+                                // "A, B" for a two-column key, names it. Rows for other
+                                // primary-key constraints mark it "no".
+                                if (Array.IndexOf(mText.Split(new string[] { ", " }, StringSplitOptions.None), ds.Tables[rescolumn].Rows[i]["Column_Name"].ToString()) >= 0)
                                 {
                                     ds.Tables[rescolumn].Rows[i]["Keycolumn"] = "yes";
                                     keycount++;
@@ -548,6 +548,7 @@ namespace DorlaNix.Create
                     string delkey = "";//主键
 
                     int ilsTable = 0;
+                    int keyseen = 0;//已处理的主键数量
                     // Runs once per column in table order. The item templates are expanded for
                     // each field and appended. Separators are added after every row except the
                     // last, so the position of the identity column decides how the lists end.
@@ -679,13 +680,16 @@ namespace DorlaNix.Create
                             if (ds.Tables[rescolumn].Rows[ilsTable]["Keycolumn"].ToString() == "yes")
                             {
                                 delkey = s1_FieldName;
+                                keyseen++;
+                                // Separators go between the key columns, so none follows the last
+                                // key even when other columns come after it.
                                 getsqlpar += "@" + s1_FieldName + " " + s2_Type + LengthString;
-                                if (ilsTable != ds.Tables[rescolumn].Rows.Count - 1)
+                                if (keyseen < keycount)
                                 {
                                     getsqlpar += ",\r\n";
                                 }
                                 delsqlpar += "@" + s1_FieldName + " " + s2_Type + LengthString;
-                                if (ilsTable != ds.Tables[rescolumn].Rows.Count - 1)
+                                if (keyseen < keycount)
                                 {
                                     delsqlpar += ",\r\n";
                                 }
@@ -925,7 +929,7 @@ namespace DorlaNix.Create
                                         if (s.Length < 11) continue;
                                         if (s.Substring(0, 11) == "PRIMARY KEY")
                                         {
-                                            if (mds.Tables[recolumn].Rows[j]["Column_Name"].ToString() == mText)
+                                            if (Array.IndexOf(mText.Split(new string[] { ", " }, StringSplitOptions.None), mds.Tables[recolumn].Rows[j]["Column_Name"].ToString()) >= 0)
                                             {
                                                 mds.Tables[recolumn].Rows[j]["Keycolumn"] = "yes";
                                                 relisonekey++;

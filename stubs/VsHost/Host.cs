@@ -24,6 +24,8 @@ namespace VsHost
 		public readonly List<string> Commands = new List<string>();
 		/// <summary>Full names of the commands placed on the Tools menu.</summary>
 		public readonly List<string> ToolsMenu = new List<string>();
+		/// <summary>The files handed to the project's ProjectItems.AddFromFile.</summary>
+		public readonly List<string> AddedFiles = new List<string>();
 		public readonly DTE2 Dte;
 		private readonly Project m_Project;
 		private AddIn m_AddIn;
@@ -40,6 +42,7 @@ namespace VsHost
 					if (call.MethodName != "AddFromFile" || !File.Exists(file))
 						throw new ArgumentException("The file does not exist: " + call.Args[0]);
 					Console.WriteLine("AddFromFile: " + file);
+					AddedFiles.Add(file);
 					return null;
 				});
 				m_Project = Stand.Make<Project>(call =>
