@@ -261,7 +261,8 @@ namespace SqlServer
 				identity.Add("No identity column defined.", null, null, null);
 			if (keys.Count > 0)
 				constraints.Add("PRIMARY KEY (clustered)", "PK__" + table, string.Join(", ", keys.Values));
-			foreach (string[] fk in Rows("SELECT \"table\", \"from\", \"to\" FROM pragma_foreign_key_list($name) ORDER BY id, seq", table))
+			// SQLite numbers the foreign keys from the last one declared; they are listed as declared.
+			foreach (string[] fk in Rows("SELECT \"table\", \"from\", \"to\" FROM pragma_foreign_key_list($name) ORDER BY id DESC, seq", table))
 			{
 				string to = fk[2];
 				// A REFERENCES without a column names the referenced table's primary key.
