@@ -87,7 +87,7 @@ namespace DorlaNix
 				//Init butCancel
 				butCancel.Text = dt.Rows[0]["butCancel"].ToString();
 				//Init groupBox1
-				groupBox1.Text = dt.Rows[0]["butCancel"].ToString();
+				groupBox1.Text = dt.Rows[0]["groupBox1"].ToString();
 				ds.Dispose();
 			}
 			catch(Exception e)

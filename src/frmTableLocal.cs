@@ -204,8 +204,13 @@ namespace DorlaNix
 				DorlaNix.Res.cScreenRes r = new DorlaNix.Res.cScreenRes() ;
 				ds = r.GetRes() ;
 
+				// The key marks are read in every culture, as Table reads them to tell keys when a
+				// column is dropped.
+				sPK = r.GetMsg("sPK") ;
+				sFK = r.GetMsg("sFK") ;
+
 				// If no resource table exists for this culture and form, the method returns here.
-				// The designer's English captions remain, and every message string stays empty.
+				// The designer's English captions remain, and the message strings below stay empty.
 				if (ds.Tables[cname + ":" + this.Name] == null) return ;
 
 				dt = ds.Tables[cname + ":" + this.Name] ;
@@ -229,8 +234,6 @@ namespace DorlaNix
 				sInfo = r.GetMsg("sInfo") ;
 				sExit = r.GetMsg("sExit") ;
 				sSaveOk = r.GetMsg("sSaveOk") ;
-				sPK = r.GetMsg("sPK") ;
-				sFK = r.GetMsg("sFK") ;
 			
 				//两个专门对于导入时的提示。
 

@@ -194,10 +194,12 @@ namespace DorlaNix.Logic.LogicShow.LogicLine
 			Font fntPer = new Font("宋体",8, FontStyle.Bold);
 			SolidBrush s1 = new SolidBrush(Color.Black);
 			StringFormat drawFormat = new StringFormat ();
-			// The vertical layout turns the "8" to mark the many end.
-			drawFormat.FormatFlags = StringFormatFlags.DirectionVertical;
-
-			DrawString(szOne,Color.Black,X,Y,drawFormat,fntPer);
+			// The "8" is turned a quarter round to mark the many end. The turn is made on the
+			// surface, as Mono draws no text for the vertical layout flag.
+			gDrawObj.TranslateTransform(X + fntPer.Height,Y);
+			gDrawObj.RotateTransform(90);
+			DrawString(szOne,Color.Black,0,0,drawFormat,fntPer);
+			gDrawObj.ResetTransform();
 		}
 		private void CreatePointLine(int X_F,int Y_F,int X_S,int Y_S,float width,Color color)//draw
 		{				
