@@ -113,6 +113,8 @@ namespace SqlServer
 			{ "image", new[] { "16", "", "" } }, { "timestamp", new[] { "8", "", "" } },
 		};
 
+		// One statement at a time, so that two sessions never add the same table to sysobjects.
+		static readonly object s_Lock = new object();
 		readonly SqliteConnection m_Conn;
 		readonly string m_Name;
 
@@ -131,6 +133,12 @@ namespace SqlServer
 		}
 
 		public List<Result> Execute(string sql, List<SqliteParameter> pars)
+		{
+			lock (s_Lock)
+				return Perform(sql, pars);
+		}
+
+		List<Result> Perform(string sql, List<SqliteParameter> pars)
 		{
 			Sync();
 			Match m = s_Proc.Match(sql);
