@@ -130,6 +130,9 @@ namespace DorlaNix
                 this.dgTmpFile.Rows.Add();
                 this.dgTmpFile[0, nFlg].Value = nFlg + 1;
                 this.dgTmpFile[1, nFlg].Value = str;
+                // Mono's row clone drops the link column's UseColumnTextForLinkValue, which leaves the
+                // select cell without its text and its click.
+                ((DataGridViewLinkCell)this.dgTmpFile[3, nFlg]).UseColumnTextForLinkValue = true;
                 nFlg++;
             }
 

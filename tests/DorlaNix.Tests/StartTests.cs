@@ -57,5 +57,22 @@ namespace DorlaNix.Tests
 			Assert.True(handled);
 			Assert.Equal(dir.Replace('/', '\\'), folder);
 		}
+
+		[Fact]
+		public void EachTemplateRowShowsTheSelectLink()
+		{
+			VsHost.Host host = new VsHost.Host(Path.Combine(Path.GetTempPath(), "dorlanix-start", "Shop.csproj"));
+			IDTExtensibility2 addIn = Start(host);
+			object[] links = null;
+			string text = null;
+			Ui.Answer(() => host.Run(addIn, host.Commands[0]), form =>
+			{
+				DataGridView grid = Ui.Field<DataGridView>(form, "dgTmpFile");
+				text = ((DataGridViewLinkColumn)grid.Columns[3]).Text;
+				links = new[] { grid[3, 0].FormattedValue, grid[3, 1].FormattedValue, grid[3, 2].FormattedValue };
+				form.Close();
+			});
+			Assert.Equal(new object[] { text, text, text }, links);
+		}
 	}
 }
