@@ -152,6 +152,8 @@ namespace DorlaNix
 			{
 				MessageBox.Show(exp.Message);
 			}
+			// The closed dialog's window and resources are released here, not at finalization.
+			Main.Dispose();
 		}
 	}
 

@@ -173,9 +173,9 @@ namespace DorlaNix
                 this.lnkCreate.Text = dtRes.Rows[0]["lnkCreate"].ToString();
                 this.lnkDirDef.Text = dtRes.Rows[0]["lnkDirDef"].ToString();
                 frmMain.sViewLog = cRes.GetMsg("sViewLog");
-                // The arrow shows ">>" while the log area is hidden and "<<" while it is shown.
-                // EnablePreview keeps it in step.
-                this.lnkView.Text = frmMain.sViewLog + " \x3E\x3E";
+                // The arrow shows ">>" while the log area is hidden and "<<" while it is shown, as
+                // EnablePreview set it before the texts were loaded.
+                this.lnkView.Text = frmMain.sViewLog + (this._enablePreview ? " \x3C\x3C" : " \x3E\x3E");
                 this.lnkTmpView.Text = dtRes.Rows[0]["lnkTmpView"].ToString();
                 this.lnkTmpDef.Text = dtRes.Rows[0]["lnkTmpDef"].ToString();
                 this.miFile.Text = dtRes.Rows[0]["miFile"].ToString();
@@ -284,11 +284,6 @@ namespace DorlaNix
                 MessageBox.Show(this, "", frmMain.sInfo);
                 return;
             }
-            string sFolderNameOut = this.GetDirector(this.txtFolder.Text);
-            // This replaces the stored default with the numbered name actually created.
-            // LnkDirDefClick fills in this last created name afterwards, and the project items
-            // below are built from it.
-            frmMain.sFolerName = sFolderNameOut;
             if (this.txtRelFile.Text == "")
             {
                 MessageBox.Show(this, "", frmMain.sInfo);
@@ -327,6 +322,11 @@ namespace DorlaNix
                 MessageBox.Show(this, "", frmMain.sInfo);
                 return;
             }
+            // The folder is made only once the checks have passed. This replaces the stored
+            // default with the numbered name actually created. LnkDirDefClick fills in this last
+            // created name afterwards, and the project items below are built from it.
+            string sFolderNameOut = this.GetDirector(this.txtFolder.Text);
+            frmMain.sFolerName = sFolderNameOut;
             // The compact height ends just above the progress bar and the log. The view is expanded
             // so that the progress and log written during generation can be seen.
             if (!this._enablePreview)

@@ -107,9 +107,10 @@ namespace DorlaNix.Create
                 //連動して
                 sdatableinfo.Fill(dstableInfo);
                 DataSet dstrowInfo = new DataSet();
-                // The second lookup needs the connection that was opened above, so it must stay
-                // inside the try.
-                dstrowInfo=GetTableInfo(dstrowInfo.Tables [0].Rows [0]["Name"].ToString(),"name");
+                // The second lookup opens the connection itself, so it is closed first. The name
+                // is the one sp_help gave in its first result set.
+                connSql.Close();
+                dstrowInfo=GetTableInfo(dstableInfo.Tables [0].Rows [0]["Name"].ToString(),"name");
                 dstableInfo.Tables[0].Columns.Add("Id");
                 dstableInfo.Tables[0].Rows[0]["Id"] = dstrowInfo.Tables [0].Rows [0]["Id"];
             }
@@ -244,9 +245,9 @@ namespace DorlaNix.Create
             }
             try
             {
-                // E is set to "2" before the loop, so a successful load also returns "2" and not
+                // A row that fails to load sets E to "2" in the catch; a successful load keeps
                 // "0".
-                E = "2";
+                E = "0";
                 // Tables[1] relies on Local being the second table, the order written by
                 // TableLocalView_RefreshForFile.
                 for (Int32 i = 0; i < ds.Tables[1].Rows.Count; i++)

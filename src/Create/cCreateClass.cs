@@ -428,11 +428,12 @@ namespace DorlaNix.Create
                     s1 = lsResFilePath[ilsResFilePath].Value;
 
                     // Regex.Replace treats "$" in the replacement as a group reference. Names and
-                    // the connection string are inserted into the template through this rule.
+                    // the connection string are inserted into the template through this rule, so
+                    // the "$" of a password is doubled to stay as it is.
                     s1 = System.Text.RegularExpressions.Regex.Replace(s1, snamespace, Namespace);
                     s1 = System.Text.RegularExpressions.Regex.Replace(s1, "<%tabname%>", keyname);
                     s1 = System.Text.RegularExpressions.Regex.Replace(s1, sclass, keyname);
-                    s1 = System.Text.RegularExpressions.Regex.Replace(s1, "<%connstr%>", sConn);
+                    s1 = System.Text.RegularExpressions.Regex.Replace(s1, "<%connstr%>", sConn.Replace("$", "$$"));
                     s1 = System.Text.RegularExpressions.Regex.Replace(s1, "-tabname-", keyname);
                     // With an identity column, the <iden- -iden> markers are dropped and their
                     // content is kept. Without one, the whole block is removed. The lazy pattern
@@ -538,7 +539,8 @@ namespace DorlaNix.Create
                     string getsqlpar = "";
                     string delsqlpar = "";
                     // The insert column list and the value list start with "(". The ")" is added
-                    // only after the last row, when that row is not an identity column.
+                    // after the last row, or in place of the "," left when that row is an identity
+                    // column.
                     string addintfield = "(";
                     string addvaluefield = "(";
                     string fieldlist = "";
@@ -551,7 +553,7 @@ namespace DorlaNix.Create
                     int keyseen = 0;//已处理的主键数量
                     // Runs once per column in table order. The item templates are expanded for
                     // each field and appended. Separators are added after every row except the
-                    // last, so the position of the identity column decides how the lists end.
+                    // last; one left by a last row that a list leaves out is trimmed below.
                     while (ilsTable < ds.Tables[rescolumn].Rows.Count)
                     {
                         string s1_FieldName = ds.Tables[rescolumn].Rows[ilsTable]["Column_name"].ToString();
@@ -571,7 +573,7 @@ namespace DorlaNix.Create
                         // length text is the character length, for example 50 for nvarchar stored
                         // as 100 bytes.
                         string S_DBType = GetSqlTypeBySqlDbType(s2_Type).ToString();
-                        string LengthString = GetTypeLength(s2_Type, s3_Length);
+                        string LengthString = GetTypeLength(s2_Type, s3_Length, ds.Tables[rescolumn].Rows[ilsTable]["Prec"].ToString(), ds.Tables[rescolumn].Rows[ilsTable]["Scale"].ToString());
 
                         string LengthStringFile = GetTypeLengthFile(s2_Type, s3_Length);
 
@@ -803,14 +805,14 @@ namespace DorlaNix.Create
                     s1 = System.Text.RegularExpressions.Regex.Replace(s1, @"<keypar-?[ \S\n\r\t\v]*?-keypar>", pkps);
 
                     s1 = System.Text.RegularExpressions.Regex.Replace(s1, "<%paddparm%>", addsqlpar);
-                    s1 = System.Text.RegularExpressions.Regex.Replace(s1, "<%pupdparm%>", updsqlpar);
+                    s1 = System.Text.RegularExpressions.Regex.Replace(s1, "<%pupdparm%>", updsqlpar.TrimEnd(',', '\r', '\n'));
                     s1 = System.Text.RegularExpressions.Regex.Replace(s1, "<%pgetparm%>", getsqlpar);
                     s1 = System.Text.RegularExpressions.Regex.Replace(s1, "<%pdelparm%>", delsqlpar);
-                    s1 = System.Text.RegularExpressions.Regex.Replace(s1, "<%addintfield%>", addintfield);
-                    s1 = System.Text.RegularExpressions.Regex.Replace(s1, "<%addvaluefield%>", addvaluefield);
+                    s1 = System.Text.RegularExpressions.Regex.Replace(s1, "<%addintfield%>", addintfield.EndsWith(",") ? addintfield.TrimEnd(',') + ")" : addintfield);
+                    s1 = System.Text.RegularExpressions.Regex.Replace(s1, "<%addvaluefield%>", addvaluefield.EndsWith(",") ? addvaluefield.TrimEnd(',') + ")" : addvaluefield);
                     s1 = System.Text.RegularExpressions.Regex.Replace(s1, "<%fieldlist%>", fieldlist);
                     s1 = System.Text.RegularExpressions.Regex.Replace(s1, "-morekeywheresql-", morewherefield);
-                    s1 = System.Text.RegularExpressions.Regex.Replace(s1, "-updsetsql-", updsetfield);
+                    s1 = System.Text.RegularExpressions.Regex.Replace(s1, "-updsetsql-", updsetfield.TrimEnd(','));
                     // "-key-" is replaced after the parkey blocks have been expanded. Any "-key-"
                     // left at this point receives delkey.
                     s1 = System.Text.RegularExpressions.Regex.Replace(s1, "-key-", delkey);
@@ -946,7 +948,7 @@ namespace DorlaNix.Create
                                 for (int k = 0; k < mds.Tables[reiden].Rows.Count; k++)
                                 {
                                     //存在自增长
-                                    if (mds.Tables[recolumn].Rows[j]["Column_Name"].ToString() == ds.Tables[reiden].Rows[k]["Identity"].ToString() && mds.Tables[reiden].Rows[k]["Seed"].ToString() != "NULL")
+                                    if (mds.Tables[recolumn].Rows[j]["Column_Name"].ToString() == mds.Tables[reiden].Rows[k]["Identity"].ToString() && mds.Tables[reiden].Rows[k]["Seed"].ToString() != "NULL")
                                     {
                                         mds.Tables[recolumn].Rows[j]["Identity"] = "yes";
                                         isrelidentity = true;
@@ -1029,7 +1031,7 @@ namespace DorlaNix.Create
                             string s5_rCtypes = GetCtypeBySqlType(s2_rType, true);
 
                             string s6_rConvstr = GetConvertStrByDBType(s2_rType);
-                            string s7_rTypeLength = GetTypeLength(s2_rType, s3_rLength);
+                            string s7_rTypeLength = GetTypeLength(s2_rType, s3_rLength, ds.Tables[rescolumn].Rows[k]["Prec"].ToString(), ds.Tables[rescolumn].Rows[k]["Scale"].ToString());
                             string sTypeDbType = GetSqlTypeBySqlDbType(s2_rType).ToString();
                             string sTypeDbTypeFile = GetTypeLengthFile(s2_rType, s3_rLength);
                             // The SET list for the relation update is built only when the current
@@ -1189,7 +1191,7 @@ namespace DorlaNix.Create
                                     {
                                         relKey_key = mds.Tables[rescolumn].Rows[k]["Column_Name"].ToString();
                                         relKey_type = mds.Tables[rescolumn].Rows[k]["Type"].ToString();
-                                        relKey_typelen = GetTypeLength(mds.Tables[rescolumn].Rows[k]["Type"].ToString(), mds.Tables[rescolumn].Rows[k]["Length"].ToString());
+                                        relKey_typelen = GetTypeLength(mds.Tables[rescolumn].Rows[k]["Type"].ToString(), mds.Tables[rescolumn].Rows[k]["Length"].ToString(), mds.Tables[rescolumn].Rows[k]["Prec"].ToString(), mds.Tables[rescolumn].Rows[k]["Scale"].ToString());
                                         Continue_ = true;
                                         relTwoTypeParm = GetCtypeBySqlType(relKey_type, false);
                                         relTwoType = GetSqlTypeBySqlDbType(relKey_type).ToString();
@@ -1203,7 +1205,7 @@ namespace DorlaNix.Create
                                     {
                                         relKey_key = mds.Tables[rescolumn].Rows[k]["Column_Name"].ToString();
                                         relKey_type = mds.Tables[rescolumn].Rows[k]["Type"].ToString();
-                                        relKey_typelen = GetTypeLength(mds.Tables[rescolumn].Rows[k]["Type"].ToString(), mds.Tables[rescolumn].Rows[k]["Length"].ToString());
+                                        relKey_typelen = GetTypeLength(mds.Tables[rescolumn].Rows[k]["Type"].ToString(), mds.Tables[rescolumn].Rows[k]["Length"].ToString(), mds.Tables[rescolumn].Rows[k]["Prec"].ToString(), mds.Tables[rescolumn].Rows[k]["Scale"].ToString());
                                         Continue_ = true;
                                         relTwoTypeParm = GetCtypeBySqlType(relKey_type, false);
                                         relTwoType = GetSqlTypeBySqlDbType(relKey_type).ToString();
@@ -1248,9 +1250,9 @@ namespace DorlaNix.Create
 
                             retmulcode = System.Text.RegularExpressions.Regex.Replace(retmulcode, @"<%thisrelkey%>", relFirstName);
 
-                            retmulcode = System.Text.RegularExpressions.Regex.Replace(retmulcode, @"<%relupdsetsql%>", relDBType);
+                            retmulcode = System.Text.RegularExpressions.Regex.Replace(retmulcode, @"<%relupdsetsql%>", relDBType.TrimEnd(','));
 
-                            retmulcode = System.Text.RegularExpressions.Regex.Replace(retmulcode, @"<%relUpdPar%>", relydbpar);
+                            retmulcode = System.Text.RegularExpressions.Regex.Replace(retmulcode, @"<%relUpdPar%>", relydbpar.TrimEnd(',', '\r', '\n'));
                             rettwecode += retmulcode;
                         }
 
@@ -1398,15 +1400,17 @@ namespace DorlaNix.Create
         /// <param name="Type"></param>
         /// <param name="length"></param>
         /// <returns></returns>
-        public string GetTypeLength(string Type, string length)
+        public string GetTypeLength(string Type, string length, string prec, string scale)
         {
 
 
+            // A length of -1 is a (max) column. nvarchar and nchar lengths are in bytes, two a
+            // character; decimal and numeric take their precision and scale.
             switch (Type)
             {
-                case "varbinary": return ("(" + length + ")");
-                case "varchar": return ("(" + length + ")");
-                case "nvarchar": return ("(" + Convert.ToString(Convert.ToInt64(length) / 2) + ")");
+                case "varbinary": return ("(" + (length == "-1" ? "max" : length) + ")");
+                case "varchar": return ("(" + (length == "-1" ? "max" : length) + ")");
+                case "nvarchar": return ("(" + (length == "-1" ? "max" : Convert.ToString(Convert.ToInt64(length) / 2)) + ")");
                 case "binary": return ("(" + length + ")");
                 case "bigint":
                     return ("");
@@ -1419,7 +1423,7 @@ namespace DorlaNix.Create
                     return ("");
 
                 case "decimal":
-                    return ("");
+                    return ("(" + prec.Trim() + "," + scale.Trim() + ")");
 
                 case "float":
                     return ("");
@@ -1434,13 +1438,13 @@ namespace DorlaNix.Create
                     return ("");
 
                 case "nchar":
-                    return ("");
+                    return ("(" + Convert.ToString(Convert.ToInt64(length) / 2) + ")");
 
                 case "ntext":
                     return ("");
 
                 case "numeric":
-                    return ("");
+                    return ("(" + prec.Trim() + "," + scale.Trim() + ")");
 
                 case "real":
                     return ("");
@@ -1495,7 +1499,7 @@ namespace DorlaNix.Create
                     }
                 case "binary":
                     {
-                        val = "System.Byte";
+                        val = "System.Byte[]";
                         vals = "bt";
                         break;
                     }
@@ -1561,8 +1565,8 @@ namespace DorlaNix.Create
                     }
                 case "numeric":
                     {
-                        val = "Double";
-                        vals = "dub";
+                        val = "Decimal";
+                        vals = "dec";
                         break;
                     }
                 case "real":
@@ -1597,7 +1601,7 @@ namespace DorlaNix.Create
                     }
                 case "timestamp":
                     {
-                        val = "Byte";
+                        val = "Byte[]";
                         vals = "bt";
                         break;
                     }
@@ -1615,7 +1619,7 @@ namespace DorlaNix.Create
                     }
                 case "varbinary":
                     {
-                        val = "Byte";
+                        val = "Byte[]";
                         vals = "bt";
                         break;
                     }
@@ -1657,7 +1661,7 @@ namespace DorlaNix.Create
                 case "money": return System.Data.SqlDbType.Money;
                 case "nchar": return System.Data.SqlDbType.NChar;
                 case "ntext": return System.Data.SqlDbType.NText;
-                case "numeric": return System.Data.SqlDbType.Float;
+                case "numeric": return System.Data.SqlDbType.Decimal;
                 case "real": return System.Data.SqlDbType.Real;
                 case "smalldatetime": return System.Data.SqlDbType.SmallDateTime;
                 case "smallint": return System.Data.SqlDbType.SmallInt;
@@ -1698,7 +1702,7 @@ namespace DorlaNix.Create
 
                 case "binary":
 
-                    val = "Convert.ToByte";
+                    val = "(byte[])";
                     break;
                 case "bit":
 
@@ -1740,7 +1744,7 @@ namespace DorlaNix.Create
                     break;
                 case "numeric":
 
-                    val = "Convert.ToDouble";
+                    val = "Convert.ToDecimal";
                     break;
                 case "real":
 
@@ -1763,7 +1767,7 @@ namespace DorlaNix.Create
                     break;
                 case "timestamp":
 
-                    val = "Convert.ToByte";
+                    val = "(byte[])";
                     break;
                 case "tinyint":
 
@@ -1775,7 +1779,7 @@ namespace DorlaNix.Create
                     break;
                 case "varbinary":
 
-                    val = "Convert.ToByte";
+                    val = "(byte[])";
                     break;
                 case "varchar":
                     val = "Convert.ToString";
@@ -1835,9 +1839,9 @@ namespace DorlaNix.Create
             bool OK = true;
             try
             {
-                // AppendText extends an existing file instead of replacing it, so generating twice
-                // into the same folder doubles the content.
-                System.IO.StreamWriter sw = System.IO.File.AppendText(Dir + "\\" + FileName + ".cs");
+                // CreateText replaces an existing file, so generating again into the same folder
+                // writes the content once.
+                System.IO.StreamWriter sw = System.IO.File.CreateText(Dir + "\\" + FileName + ".cs");
                 sw.Write(FileContent);
                 sw.Close();
                 alFileNames.Add(FileName + ".cs");

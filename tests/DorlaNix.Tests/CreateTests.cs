@@ -65,10 +65,7 @@ namespace DorlaNix.Tests
 			Assert.Equal(100, created.Form.pgCreate.Value);
 			Assert.DoesNotContain("create->fail", created.Form.txtLog.Text);
 
-			CompilerParameters options = new CompilerParameters(new[] { "System.dll", "System.Data.dll", "System.Xml.dll" }) { GenerateInMemory = true };
-			CompilerResults result = new Microsoft.CSharp.CSharpCodeProvider().CompileAssemblyFromFile(options, Directory.GetFiles(created.Folder));
-			Assert.Empty(result.Errors.Cast<CompilerError>().Where(e => !e.IsWarning).Select(e => e.ToString()));
-			Type op = result.CompiledAssembly.GetType("Shop.OrderLinesOP");
+			Type op = Compile(created.Folder).GetType("Shop.OrderLinesOP");
 			Assert.Equal(new[] { "Int32", "String", "SqlTransaction" }, op.GetMethod("Get").GetParameters().Select(p => p.ParameterType.Name));
 			Assert.NotNull(op.GetMethod("UpdateByCustomers"));
 
@@ -78,6 +75,43 @@ namespace DorlaNix.Tests
 			foreach (string name in new[] { "Customers_Add", "Customers_Get", "Customers_Update", "Customers_Delete", "Customers_GetAll",
 				"Customers_ListOrderLines", "OrderLines_Get", "OrderLines_UpdateByCustomers", "OrderLines_UpdateByProducts", "Products_Update" })
 				Assert.Contains(name, names);
+		}
+
+		/// <summary>Compiles the classes written into folder, which must build without errors.</summary>
+		static System.Reflection.Assembly Compile(string folder)
+		{
+			CompilerParameters options = new CompilerParameters(new[] { "System.dll", "System.Data.dll", "System.Xml.dll" }) { GenerateInMemory = true };
+			CompilerResults result = new Microsoft.CSharp.CSharpCodeProvider().CompileAssemblyFromFile(options, Directory.GetFiles(folder));
+			Assert.Empty(result.Errors.Cast<CompilerError>().Where(e => !e.IsWarning).Select(e => e.ToString()));
+			return result.CompiledAssembly;
+		}
+
+		/// <summary>The text of a stored procedure that Create made.</summary>
+		static string Procedure(string conn, string name)
+		{
+			System.Data.SqlClient.SqlCommand cmd = new System.Data.SqlClient.SqlCommand(
+				"select c.text from syscomments c join sysobjects o on o.id = c.id where o.name = @name", new System.Data.SqlClient.SqlConnection(conn));
+			cmd.Parameters.AddWithValue("@name", name);
+			DataTable table = new DataTable();
+			new System.Data.SqlClient.SqlDataAdapter(cmd).Fill(table);
+			return (string)table.Rows[0][0];
+		}
+
+		[Fact]
+		public void ColumnTypesAndAKeyColumnLastGiveWholeProceduresAndClasses()
+		{
+			string conn = Db.Create("CREATE TABLE Prices (Label nchar(10) NOT NULL, Amount decimal(10,2) NOT NULL, Rate numeric(12,4), "
+				+ "Photo varbinary(16), PriceId int IDENTITY(1,1) PRIMARY KEY)");
+			Created created = Run(Db.RelationFile(conn, Db.Table(conn, "Prices")), "Default", "Default", "Default");
+			string add = Procedure(conn, "Prices_Add"), update = Procedure(conn, "Prices_Update");
+			foreach (string declared in new[] { "@Label nchar(10),", "@Amount decimal(10,2),", "@Rate numeric(12,4)," })
+				Assert.Contains(declared, add + update);
+			Assert.Contains("INSERT INTO [Prices] (Label,Amount,Rate,Photo) VALUES (@Label,@Amount,@Rate,@Photo)", add);
+			Assert.Contains("SET Label=@Label,Amount=@Amount,Rate=@Rate,Photo=@Photo WHERE", update);
+
+			Type prices = Compile(created.Folder).GetType("Shop.Prices");
+			Assert.Equal(new[] { typeof(decimal), typeof(decimal), typeof(byte[]) }, new[] { "Amount", "Rate", "Photo" }.Select(n => prices.GetProperty(n).PropertyType));
+			Assert.Contains("\"@Rate\", SqlDbType.Decimal", created.File("PricesOP.cs"));
 		}
 
 		[Fact]
@@ -94,6 +128,23 @@ namespace DorlaNix.Tests
 			});
 			Assert.Equal("info1", caption);
 			Assert.Empty(Directory.GetFiles(created.Folder));
+		}
+
+		[Fact]
+		public void CreateWithoutARelationFileOrATemplatePathMakesNoFolder()
+		{
+			foreach (string[] input in new[] { new[] { "", "Default" }, new[] { "rel.xml", "" } })
+			{
+				Created created = null;
+				int boxes = 0;
+				Ui.Answer(() => created = Run(input[0], input[1], input[1], input[1]), box =>
+				{
+					boxes++;
+					box.Close();
+				});
+				Assert.Equal(1, boxes);
+				Assert.False(Directory.Exists(created.Folder));
+			}
 		}
 	}
 

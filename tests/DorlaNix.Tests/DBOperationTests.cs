@@ -24,6 +24,7 @@ namespace DorlaNix.Tests
 		public void GetTableInfoGivesTheColumnsAndTheirKeys()
 		{
 			DataSet ds = new DBOperation(s_Conn).GetTableInfo("OrderLines");
+			Assert.Equal(Db.Id(s_Conn, "OrderLines"), ds.Tables[0].Rows[0]["Id"].ToString());
 			// frmTableLocal.AddControl reads the columns from the second set and the keys from the
 			// set that starts with constraint_type.
 			Assert.Equal(new[] { "CustomerId|int|4", "Code|nvarchar|40", "Quantity|int|4" },
