@@ -34,6 +34,8 @@ namespace DorlaNix
 		/// </summary>
 		private System.ComponentModel.Container components = null;
 		private DorlaNix.Logic.TableLogic.Collect.LocalArray m_alLocal;
+		// One font for the table names of every row, released with the form.
+		private Font m_fntName = new Font("宋体",15,FontStyle.Bold);
 
 		/// <summary>
 		/// Name must be set before BindList, because the filter compares against sName. The texts
@@ -144,8 +146,8 @@ namespace DorlaNix
 					// The Tag keeps the ID, which both handlers use to find the entry again, since
 					// list rows and alLocal positions differ.
 					lvi.Tag = hello.sID;
-					lvi.SubItems.Add(hello.sTableUserName_F,Color.DarkBlue,Color.White,new Font("宋体",15,FontStyle.Bold));
-					lvi.SubItems.Add(hello.sTableUserName_S,Color.DarkBlue,Color.White,new Font("宋体",15,FontStyle.Bold));
+					lvi.SubItems.Add(hello.sTableUserName_F,Color.DarkBlue,Color.White,m_fntName);
+					lvi.SubItems.Add(hello.sTableUserName_S,Color.DarkBlue,Color.White,m_fntName);
 					// Entries whose second table name is "none" are built but never shown.
 					if(hello.sTableName_S != "none")
 					{
@@ -166,6 +168,7 @@ namespace DorlaNix
 				{
 					components.Dispose();
 				}
+				m_fntName.Dispose();
 			}
 			base.Dispose( disposing );
 		}

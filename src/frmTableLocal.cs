@@ -591,10 +591,10 @@ namespace DorlaNix
 			dbo = new DorlaNix.Create.DBOperation() ;
 			// On failure this returns null and sets E. "1" means the connection failed and "2"
 			// means the file format is wrong. Any other code shows no message. In every failure
-			// case the method returns "no".
-			alLocal=dbo.TableLocal_GetFromFile(FileName,out E,out sConnFromFile ) ;
+			// case the method returns "no" and the current layout stays.
+			DorlaNix.Logic.TableLogic.Collect.LocalArray alRead=dbo.TableLocal_GetFromFile(FileName,out E,out sConnFromFile ) ;
 			//出错反馈
-			if (alLocal==null)
+			if (alRead==null)
 			{
 				
 				
@@ -624,6 +624,15 @@ namespace DorlaNix
 			//验证表是否存在并重绘关系线
 			
 			sConnStr = sConnFromFile;
+			alLocal = alRead;
+			// The tables of the layout shown before are taken off the form.
+			for (int i = this.Controls.Count - 1; i >= 0; i--)
+			{
+				if (this.Controls[i] is Logic.LogicShow.Component.Table)
+				{
+					this.Controls[i].Dispose();
+				}
+			}
 
 
 			
@@ -642,21 +651,27 @@ namespace DorlaNix
 				if(!HasTable(sField[0]))
 				{
 					// The id is looked up in the database. The first row's name gives the table
-					// name used for the column query.
+					// name used for the column query; a table no longer there gets no box.
 					DataSet ds = dbo.GetTableInfo(sField[0],"id");
-					string sTableName =ds.Tables[0].Rows[0]["name"].ToString() ;
+					if (ds.Tables[0].Rows.Count > 0)
+					{
+						string sTableName =ds.Tables[0].Rows[0]["name"].ToString() ;
 
-					AddControl(sField[0],sTableName, alLocal[i].FirstObj_X , alLocal[i].FirstObj_Y) ;
+						AddControl(sField[0],sTableName, alLocal[i].FirstObj_X , alLocal[i].FirstObj_Y) ;
+					}
 				}
 
 				if(!HasTable(sField[1]))
 				{				
-					// A "none" second side has no table to load.
+					// A "none" second side, or a table no longer there, has no table to load.
 					if (sField[1]!="none")
 					{
 						DataSet ds = dbo.GetTableInfo(sField[1],"id");	
-						string sTableName =ds.Tables[0].Rows[0]["name"].ToString() ;
-						AddControl(sField[1],sTableName, alLocal[i].SecondObj_X , alLocal[i].SecondObj_Y) ;
+						if (ds.Tables[0].Rows.Count > 0)
+						{
+							string sTableName =ds.Tables[0].Rows[0]["name"].ToString() ;
+							AddControl(sField[1],sTableName, alLocal[i].SecondObj_X , alLocal[i].SecondObj_Y) ;
+						}
 					}					
 				}
 			}
@@ -875,6 +890,8 @@ namespace DorlaNix
 				if (result == DialogResult.Yes)
 				{
 					SaveRelFile();
+					// A cancelled Save dialog keeps the layout on the form: no file is opened.
+					if (curFile == "1") return ;
 				}
 				else if(result == DialogResult.Cancel)
 				{
@@ -978,6 +995,8 @@ namespace DorlaNix
 				if (result == DialogResult.Yes)
 				{
 					SaveRelFile();
+					// A cancelled Save dialog leaves curFile without a path, and the form stays.
+					if (curFile==""|| curFile == "1") return ;
 					Close();
 				}
 				else if (result == DialogResult.No)

@@ -172,6 +172,10 @@ namespace DorlaNix.Tests
 			Ui.Answer(() => Drop(lines, 0, customers, 0), f => f.DialogResult = f is frmCreateLocalInfo ? DialogResult.OK : DialogResult.Yes);
 			Assert.Equal(3, Locals.Count);
 			Assert.Equal(new object[] { lines.Name + "_" + customers.Name, Local.eLocals.More_One, Local.eKeyIns.Second }, new object[] { Locals[2].sID, Locals[2].eLocal, Locals[2].eKeyIn });
+
+			// Confirmed, but then cancelled in the details, the relation there stays.
+			Ui.Answer(() => Drop(customers, 0, lines, 0), f => f.DialogResult = f is frmCreateLocalInfo ? DialogResult.Cancel : DialogResult.Yes);
+			Assert.Equal(new[] { customers.Name + "_none", lines.Name + "_none", lines.Name + "_" + customers.Name }, Locals.Cast<Local>().Select(l => l.sID));
 		}
 
 		[Fact]
@@ -231,7 +235,24 @@ namespace DorlaNix.Tests
 			Assert.Equal(customers.Location, opened.Controls[customers.Name].Location);
 			Assert.Equal(new[] { customers.Name + "_none", lines.Name + "_none", customers.Name + "_" + lines.Name },
 				Ui.Field<LocalArray>(opened, "alLocal").Cast<Local>().Select(l => l.sID));
+
+			// A second layout takes the place of the first; a table no longer in the database gets no box.
+			Local gone = new Local { sID = "99999_none", sTableName_F = "99999", sTableName_S = "none" };
+			Assert.Equal("yes", opened.InitLocalView(Db.RelationFile(m_Conn, Db.Table(m_Conn, "Products"), gone)));
+			Assert.Equal(new[] { Db.Id(m_Conn, "Products") }, opened.Controls.OfType<Table>().Select(t => t.Name));
 			opened.Close();
+		}
+
+		[Fact]
+		public void ExitWithTheSaveDialogCancelledKeepsTheToolOpen()
+		{
+			Add("Customers");
+			m_Form.bEditFlag = true;
+			int shown = 0;
+			// Yes to saving at exit, then Cancel in the Save dialog.
+			Ui.Answer(() => Ui.Call(m_Form, "miExit_Click", null, EventArgs.Empty), f => f.DialogResult = shown++ == 0 ? DialogResult.Yes : DialogResult.Cancel);
+			Assert.Equal(2, shown);
+			Assert.True(m_Form.Visible);
 		}
 
 		[Fact]
@@ -240,11 +261,14 @@ namespace DorlaNix.Tests
 			string failing = Db.RelationFile(m_Conn.Replace("14330", "1"), Db.Table(m_Conn, "Customers"));
 			string other = Path.GetTempFileName();
 			File.WriteAllText(other, "<Other><Item><Name>x</Name></Item></Other>");
+			Table customers = Add("Customers");
 			foreach (string file in new[] { failing, other })
 			{
 				string result = null;
 				Assert.Single(Answering(DialogResult.OK, () => result = m_Form.InitLocalView(file)));
 				Assert.Equal("no", result);
+				// The layout on the form stays.
+				Assert.Equal(new[] { customers.Name + "_none" }, Locals.Cast<Local>().Select(l => l.sID));
 			}
 		}
 	}

@@ -330,17 +330,18 @@ namespace DorlaNix.Logic.LogicShow.Component
 				Arr_str1 = str.Split('/');
 				lc = new TableLogic.Collect.Local();
 				bo = false ;
+				int iOld = -1 ;
 				lc.sID = Arr_str1[1] + "_" + sTableName;
-                //先把两表之间已有的联系删掉
+                //先找出两表之间已有的联系
 				for (int i = 0 ; i < alLocal.Count ; i ++)
 				{
 					// An existing relationship between the two tables is matched in either
 					// direction, "A_B" or "B_A". Declining the recreate prompt aborts the whole
-					// drop.
+					// drop; accepted, it is removed only when the new one is added.
 					if (alLocal[i].sID == Arr_str1[1] + "_" + this.sTableName  || this.sTableName + "_" + Arr_str1[1]  == alLocal[i].sID)
 					{
 						if (MessageBox.Show(this , sRelRecreate , sInfo , System.Windows.Forms.MessageBoxButtons.YesNo , System.Windows.Forms.MessageBoxIcon.Question) == System.Windows.Forms.DialogResult.Yes)
-							alLocal.RemoveAt(i) ; 
+							iOld = i ; 
 						else
 							return  ;
 					}
@@ -449,6 +450,7 @@ namespace DorlaNix.Logic.LogicShow.Component
 						
 						lc.IndexDrag = IndexDrag ;
 						lc.IndexDrop = IndexDrop ;
+						if (iOld != -1) this.alLocal.RemoveAt(iOld) ;
                         this.alLocal.AddLocal(lc) ;
 					}
 					else
@@ -624,6 +626,8 @@ namespace DorlaNix.Logic.LogicShow.Component
 				if (((Form)(this.oFather)).Controls[i].Name == this.Name)
 					((Form)(this.oFather)).Controls.RemoveAt(i) ;
 			}
+			// The removed box releases its window handles, menu and components.
+			this.Dispose();
 		}
 	}
     /// <summary>

@@ -80,6 +80,7 @@ namespace DorlaNix.Logic.LogicShow.LogicLine
 		{
 			SolidBrush drawBrush = new SolidBrush(color);//声明
 			gDrawObj.DrawString(s,drawFont,drawBrush,x,y,drawFormat);
+			drawBrush.Dispose();
 		}
 		/// <summary>
 		/// Returns 1 and draws nothing when no Graphics is set, otherwise 0. A missing pen is

@@ -163,6 +163,7 @@ namespace DorlaNix.Logic.LogicShow.LogicLine
 		private void CreateHorizontalLine(int X,int Y,float width,Color color,string Flag)//draw
 		{
 			fWidth = width;
+			if (pPen != null) pPen.Dispose();
 			pPen = new Pen(color);					
 			pPointStart = new Point(X,Y);
 			pPointEnd = new Point(X + 15 ,Y);
@@ -186,6 +187,9 @@ namespace DorlaNix.Logic.LogicShow.LogicLine
 			SolidBrush s1 = new SolidBrush(Color.Black);
 			StringFormat drawFormat = new StringFormat ();
 			DrawString(szOne,Color.Black,X,Y,drawFormat,fntPer);
+			fntPer.Dispose();
+			s1.Dispose();
+			drawFormat.Dispose();
 		}
 
 		private void CreateMore(int X,int Y)
@@ -200,10 +204,14 @@ namespace DorlaNix.Logic.LogicShow.LogicLine
 			gDrawObj.RotateTransform(90);
 			DrawString(szOne,Color.Black,0,0,drawFormat,fntPer);
 			gDrawObj.ResetTransform();
+			fntPer.Dispose();
+			s1.Dispose();
+			drawFormat.Dispose();
 		}
 		private void CreatePointLine(int X_F,int Y_F,int X_S,int Y_S,float width,Color color)//draw
 		{				
 			fWidth = width;
+			if (pPen != null) pPen.Dispose();
 			pPen = new Pen(color);					
 			pPointStart = new Point(X_F,Y_F);
 			pPointEnd = new Point(X_S ,Y_S);

@@ -95,7 +95,8 @@ namespace DorlaNix.Logic.LogicShow.Component.ComponentForCom
         {
             // frmDraw and alLine must be set before any scroll or key event reaches this list, or
             // this method throws.
-            linepath = new DorlaNix.Logic.LogicShow.LogicLine.LinePath(frmDraw.CreateGraphics(), frmDraw);
+            Graphics gDraw = frmDraw.CreateGraphics();
+            linepath = new DorlaNix.Logic.LogicShow.LogicLine.LinePath(gDraw, frmDraw);
             // All lines are erased by painting the back colour, then every relation is drawn again
             // from the current positions.
             linepath.ClearFormLine(frmDraw.BackColor); 
@@ -125,14 +126,15 @@ namespace DorlaNix.Logic.LogicShow.Component.ComponentForCom
                             local.SecondObj_Y = frmDraw.Controls[i].Location.Y;
                         }
                     }
-
-                    //Draw line
-                    if (tabInfo[1] !="none")
-                         linepath.CreatePath(local.FirstObj_X, local.FirstObj_Y, local.FirstObj_Width, local.FirstObj_Height,
-                        local.SecondObj_X, local.SecondObj_Y, local.SecondObj_Width, local.SecondObj_Height,
-                        local.Drag, local.Drop, local.IndexDrag, local.IndexDrop, local.DragTableName, local.DropTableName, local.eKeyIn);
                 }
+
+                //Draw line, once, from both ends as they are now
+                if (tabInfo[1] !="none")
+                     linepath.CreatePath(local.FirstObj_X, local.FirstObj_Y, local.FirstObj_Width, local.FirstObj_Height,
+                    local.SecondObj_X, local.SecondObj_Y, local.SecondObj_Width, local.SecondObj_Height,
+                    local.Drag, local.Drop, local.IndexDrag, local.IndexDrop, local.DragTableName, local.DropTableName, local.eKeyIn);
             }      
+            gDraw.Dispose();
         }
 
 		private void InitializeComponent()
