@@ -24,7 +24,7 @@ namespace DorlaNix.Units
         public static MemoryStream GetFileStream(string FileName)
         {
             // Reads the whole file into memory in one go, sizing the buffer from the file length
-            // at open time. The file stream is not closed here.
+            // at open time. The file stream is closed once it is read.
             FileInfo fi = new FileInfo(FileName);      //ファイルを開く
             System.IO.FileStream fs;
             fs = fi.OpenRead();
@@ -32,6 +32,7 @@ namespace DorlaNix.Units
             // Read returns how many bytes it actually read, and that count is not checked, so
             // bytes beyond a short read stay zero.
             fs.Read(bytes, 0, bytes.Length);
+            fs.Close();
             MemoryStream msm = new MemoryStream(bytes);
             return msm;
         }
@@ -89,11 +90,11 @@ namespace DorlaNix.Units
             switch (fileSize)
             {
                 case FileSize.GigaBytes:
-                    // The long is divided with integer division before formatting, so the ".00"
-                    // always shows zeros; for example, 1,610,612,736 bytes gives "1.00 GB".
-                    return string.Format("{0:#,##0.00} GB", (bytes / 1024 / 1024 / 1024));		// 接尾辞: 「GB」
+                    // The division is done in double, so the ".00" keeps the fraction; for example,
+                    // 1,610,612,736 bytes gives "1.50 GB".
+                    return string.Format("{0:#,##0.00} GB", (bytes / 1024.0 / 1024 / 1024));		// 接尾辞: 「GB」
                 case FileSize.MegaBytes:
-                    return string.Format("{0:#,##0.0} MB", (bytes / 1024 / 1024));				// 接尾辞: 「MB」
+                    return string.Format("{0:#,##0.0} MB", (bytes / 1024.0 / 1024));				// 接尾辞: 「MB」
                 case FileSize.KiloBytes:
                     // For example, 1536 bytes gives 1536 / 1024 = 1, formatted as "1 KB".
                     return string.Format("{0:#,##0} KB", (bytes / 1024));							// 接尾辞: 「KB」
@@ -198,7 +199,8 @@ namespace DorlaNix.Units
                     if (MObject["DriveType"].ToString() != "0" && MObject["DriveType"].ToString() != "1" && MObject["DriveType"].ToString() != "5")
                     {
                         diskname = MObject["Name"].ToString();
-                        freespace = MObject["FreeSpace"].ToString();
+                        // A drive without media has no FreeSpace; it is listed with an empty one.
+                        freespace = Convert.ToString(MObject["FreeSpace"]);
                         // A new array is made for each disk because the list stores references;
                         // reusing one array would make every entry show the last disk.
                         str = new string[2];
@@ -419,7 +421,7 @@ namespace DorlaNix.Units
             try
             {
                 // obj must be an IWin32Window; any other type makes the cast throw, and that ends
-                // up as the "?" result.
+                // up as the "?" result. The dialog is released in either case.
                 if (m_OpenFileDialog.ShowDialog((IWin32Window)obj) == DialogResult.OK)
                 {
                     return m_OpenFileDialog.FileName;
@@ -432,6 +434,10 @@ namespace DorlaNix.Units
             catch
             {
                 return "?";
+            }
+            finally
+            {
+                m_OpenFileDialog.Dispose();
             }
 
         }

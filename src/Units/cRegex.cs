@@ -16,11 +16,10 @@ namespace DorlaNix.Units
         public string RegexText(string strReplace, string strValue, string input)
         {
 
-            // strReplace is a regex pattern, so metacharacters in it take effect. Appending "*"
-            // repeats only its last element zero or more times. For example, "ab" becomes "ab*",
-            // which matches "a", "ab", "abbb".
+            // strReplace is a regex pattern, so metacharacters in it take effect. Nothing is
+            // appended: a "*" would let it match the empty string at every position.
             string aa = strReplace;
-            string bb = "*";
+            string bb = "";
             string bb1 = aa + bb;
 
             string strRegex = System.Text.RegularExpressions.Regex.Replace(input, bb1, strValue);
@@ -33,7 +32,7 @@ namespace DorlaNix.Units
             // cast throws. For example, {"x","y"} gives "xy".
             for (int i = 0; i < alValue.Count; i++) aa += (string)alValue[i];
             string bb = strReplace;
-            string cc = "*";
+            string cc = "";
             string cc1 = bb + cc;
 
             // $ sequences in the joined replacement text are read as group references by
@@ -46,10 +45,9 @@ namespace DorlaNix.Units
         {
 
             string strReplace = strFind;
-            string cc = "*";
+            string cc = "";
             string cc1 = strReplace + cc;
-            // This uses the same pattern rule as RegexText: the last element of strFind gets the
-            // "*" quantifier.
+            // This uses the same pattern rule as RegexText: strFind is the pattern as it is.
             MatchCollection mc = System.Text.RegularExpressions.Regex.Matches(input, cc1);
             if (mc.Count >= 1) return true; else return false;
 

@@ -27,7 +27,15 @@ namespace DorlaNix.Units
             // The path is AppPath plus "\Common\InfoDesc.xml", e.g. "C:\App" gives
             // "C:\App\Common\InfoDesc.xml".
             TextReader tr = new StreamReader(fileName + "\\Common\\InfoDesc.xml");
-            doc.Load(tr);
+            // The reader is closed whether the load succeeds or throws.
+            try
+            {
+                doc.Load(tr);
+            }
+            finally
+            {
+                tr.Close();
+            }
             XmlNodeList nodes = doc.DocumentElement.ChildNodes;
             for (int n = 0;n<nodes.Count ;n++)
             {
