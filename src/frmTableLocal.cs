@@ -106,6 +106,8 @@ namespace DorlaNix
 		///线路层类对象实例。
 		/// </summary>
 		private DorlaNix.Logic.LogicShow.LogicLine.LinePath linepath;
+		// The surface linepath draws on; the one before is released when a new one is made.
+		private System.Drawing.Graphics gLine;
 
 		/// <summary>
 		///数据操作层的类对象实例。
@@ -344,7 +346,9 @@ namespace DorlaNix
 
 			// A fresh LinePath is built on every redraw. Old lines are wiped with the background
 			// colour before any line is drawn.
-			linepath = new DorlaNix.Logic.LogicShow.LogicLine.LinePath(this.CreateGraphics(),this);
+			if (gLine != null) gLine.Dispose();
+			gLine = this.CreateGraphics();
+			linepath = new DorlaNix.Logic.LogicShow.LogicLine.LinePath(gLine,this);
 			linepath.ClearFormLine(this.BackColor);
 			//若数组为空，则退出
 			if (alLocal == null)
@@ -1052,6 +1056,7 @@ namespace DorlaNix
 				{
 					components.Dispose();
 				}
+				if (gLine != null) gLine.Dispose();
 			}
 			base.Dispose( disposing );
 		}
