@@ -73,7 +73,7 @@ namespace DorlaNix.Res
                 //信息语言文件
                 alRe.Add(new string[]{"sConnSucc","DbConnectSuccess."});
                 alRe.Add(new string[] { "sConnFail", "DbConnectFail!" });
-                alRe.Add(new string[] { "sTrust" , "server=[myserver];database=[mydb];Trusted_nection=yes"});
+                alRe.Add(new string[] { "sTrust" , "server=[myserver];database=[mydb];Trusted_Connection=yes"});
                 alRe.Add(new string[] { "sNoTrust", "server=[myserver];database=[mydb];user id=[sa];pwd=[mypassword]" });
                 alRe.Add(new string[] { "sConnStr" , "Please Input ConnStr!" });
                 alRe.Add(new string[] { "sStop", "Has error program stoped!" });
@@ -372,7 +372,7 @@ namespace DorlaNix.Res
             dtMsg.Columns.Add("msg");
             alRe.Add(new string[]{"sConnSucc","连接成功!"});
             alRe.Add(new string[]{"sConnFail","连接失败!"});
-            alRe.Add(new string[]{"sTrust" , "server=[myserver];database=[mydb];Trusted_nection=yes"});
+            alRe.Add(new string[]{"sTrust" , "server=[myserver];database=[mydb];Trusted_Connection=yes"});
             alRe.Add(new string[]{"sNoTrust", "server=[myserver];database=[mydb];user id=[sa];pwd=[mypassword]"});
             alRe.Add(new string[]{"sConnStr" , "Please Input ConnStr!"});
             alRe.Add(new string[]{"sStop","出现错误!"});

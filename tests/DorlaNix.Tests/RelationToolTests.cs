@@ -97,7 +97,7 @@ namespace DorlaNix.Tests
 				Ui.Call(conn, "lnkNoTrust_Click", null, EventArgs.Empty);
 				Assert.Equal("server=[myserver];database=[mydb];user id=[sa];pwd=[mypassword]", Ui.Field<TextBox>(conn, "txtConnStr").Text);
 				Ui.Call(conn, "lnkTrust_Click", null, EventArgs.Empty);
-				Assert.StartsWith("server=[myserver];database=[mydb];Trusted", Ui.Field<TextBox>(conn, "txtConnStr").Text);
+				Assert.True(new System.Data.SqlClient.SqlConnectionStringBuilder(Ui.Field<TextBox>(conn, "txtConnStr").Text).IntegratedSecurity);
 				Ui.Field<TextBox>(conn, "txtConnStr").Text = m_Conn.Replace("14330", "1");
 				string[] messages = null;
 				Ui.Answer(() => Ui.Call(conn, "butOK_Click", null, EventArgs.Empty), box =>
