@@ -131,8 +131,8 @@ namespace DorlaNix
 		{
 			for(int i = 0;i<alLocal.Count;i++)
 			{
-				DorlaNix.Logic.TableLogic.Collect.Local hello = alLocal[i];
-				string sID = hello.sID;
+				DorlaNix.Logic.TableLogic.Collect.Local local = alLocal[i];
+				string sID = local.sID;
 				// sID must contain '_'. The relation is listed when the part before or after the
 				// first '_' equals sName.
 				string[] t = sID.Split('_');
@@ -145,11 +145,11 @@ namespace DorlaNix
 					lvi.Checked = false;//默认为不选择
 					// The Tag keeps the ID, which both handlers use to find the entry again, since
 					// list rows and alLocal positions differ.
-					lvi.Tag = hello.sID;
-					lvi.SubItems.Add(hello.sTableUserName_F,Color.DarkBlue,Color.White,m_fntName);
-					lvi.SubItems.Add(hello.sTableUserName_S,Color.DarkBlue,Color.White,m_fntName);
+					lvi.Tag = local.sID;
+					lvi.SubItems.Add(local.sTableUserName_F,Color.DarkBlue,Color.White,m_fntName);
+					lvi.SubItems.Add(local.sTableUserName_S,Color.DarkBlue,Color.White,m_fntName);
 					// Entries whose second table name is "none" are built but never shown.
-					if(hello.sTableName_S != "none")
+					if(local.sTableName_S != "none")
 					{
 						//判断oracle数据库中不存在的关联，在此处进行过滤。
 						lstVewLocal.Items.Add(lvi);

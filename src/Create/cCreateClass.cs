@@ -16,129 +16,129 @@ namespace DorlaNix.Create
         /// <summary>
         /// 命名空间
         /// </summary>
-        private const string _1sNameSpace = "using System;";
-        private const string _2sNameSpace = "using System.Xml.Serialization;";
-        private const string _3sNameSpace = " namespace ";
+        private const string sUsingSystem = "using System;";
+        private const string sUsingXmlSerialization = "using System.Xml.Serialization;";
+        private const string sNamespaceWord = " namespace ";
 
         /// <summary>
         /// Serializable 可串行化
         /// </summary>
-        private const string _4sNameSpace = " [Serializable] ";
+        private const string sSerializable = " [Serializable] ";
 
 
         /// <summary>
         /// 字段及属性说明符
         /// </summary>
-        private const string _5sNameSpace = " public ";
-        private const string _6sNameSpace = " private ";
+        private const string sPublic = " public ";
+        private const string sPrivate = " private ";
 
         /// <summary>
         /// 体标识
         /// </summary>
-        private const string _7sNameSpace = "{<>}";
+        private const string sBodyMark = "{<>}";
 
         /// <summary>
         /// 属性访问方式标识 get
         /// </summary>
-        private const string _8sNameSpace = " get ";
+        private const string sGet = " get ";
 
         /// <summary>
         /// 属性访问方式标识 set
         /// </summary>
-        private const string _9sNameSpace = " set ";
+        private const string sSet = " set ";
 
         /// <summary>
         /// 属性返回
         /// </summary>
-        private const string _10sNameSpace = " return ";
+        private const string sReturn = " return ";
 
         /// <summary>
         /// 属性赋值
         /// </summary>
-        private const string _11sNameSpace = " =value ";
+        private const string sAssignValue = " =value ";
 
         /// <summary>
         /// 语句结尾标识
         /// </summary>
-        private const string _12sNameSpace = ";";
+        private const string sStatementEnd = ";";
 
 
         /// <summary>
         /// 注释
         /// </summary>
-        private const string _14sNameSpace = "/// <summary>";
-        private const string _15sNameSpace = "/// 摘要说明。";
-        private const string _16sNameSpace = "/// </summary>";
+        private const string sSummaryStart = "/// <summary>";
+        private const string sSummaryText = "/// 摘要说明。";
+        private const string sSummaryEnd = "/// </summary>";
 
         /// <summary>
         /// 空格
         /// </summary>
-        private const string _17sNameSpace = " ";
+        private const string sSpace = " ";
 
         /// <summary>
         /// 左括号
         /// </summary>
-        private const string _18sNameSpace = "{ ";
+        private const string sLeftBrace = "{ ";
 
         /// <summary>
         /// 右括号
         /// </summary>
-        private const string _19sNameSpace = " }";
+        private const string sRightBrace = " }";
 
         /// <summary>
         /// 替代体标识
         /// </summary>
-        private const string _20sNameSpace = "<>";
+        private const string sBodyReplaceMark = "<>";
 
         /// <summary>
         /// 替代体标识
         /// </summary>
-        private const string _21sNameSpace = "%%";
+        private const string sPercentReplaceMark = "%%";
 
         /// <summary>
         /// class 完整声明
         /// </summary>
-        private const string _22sNameSpace = " class ";
+        private const string sClassWord = " class ";
 
         /// <summary>
         /// 换行符
         /// </summary>
-        private const string _23sNameSpace = "\n\r";
+        private const string sNewLine = "\n\r";
 
         /// <summary>
         /// 方法、函数空括号
         /// </summary>
-        private const string _24sNameSpace = "()";
+        private const string sEmptyParentheses = "()";
 
         /// <summary>
         /// 方法、函数 左括号
         /// </summary>
-        private const string _25sNameSpace = "(";
+        private const string sLeftParenthesis = "(";
 
         /// <summary>
         /// 方法、函数 右括号
         /// </summary>
-        private const string _26sNameSpace = ")";
+        private const string sRightParenthesis = ")";
 
         /// <summary>
         /// 多行文本连接符
         /// </summary>
-        private const string _27sNameSpace = "&&";
+        private const string sTextJoin = "&&";
 
         /// <summary>
         /// 赋新对象标识
         /// </summary>
-        private const string _28sNameSpace = "=new ";
+        private const string sAssignNew = "=new ";
 
         /// <summary>
         /// 双引号
         /// </summary>
-        private const string _29sNameSpace = "\"";
+        private const string sQuote = "\"";
 
         /// <summary>
         /// 逗号
         /// </summary>
-        private const string _30sNameSpace = ",";
+        private const string sComma = ",";
         /// <summary>
         /// Placeholder tokens in the template text. Each is replaced as a regular expression
         /// pattern, so changing one to include regex metacharacters changes what it matches.
