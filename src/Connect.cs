@@ -82,7 +82,7 @@ namespace DorlaNix
 			{
 				if(commandName == "DorlaNix.Connect.DorlaNix")
 				{
-					status = (vsCommandStatus)vsCommandStatus.vsCommandStatusEnabled | vsCommandStatus.vsCommandStatusSupported;
+					status = vsCommandStatus.vsCommandStatusEnabled | vsCommandStatus.vsCommandStatusSupported;
 					return;
 				}
 			}
@@ -118,7 +118,7 @@ namespace DorlaNix
 
 		public void DoShowMain()
 		{
-			Project prject;
+			Project project;
 			Array list = _applicationObject.ActiveSolutionProjects as Array;
 			// With no active project, a message is shown and no window opens.
 			if(list.Length <= 0)
@@ -127,8 +127,8 @@ namespace DorlaNix
 				return;
 			}
 			// Only the first active project is used when several are selected.
-			prject = (EnvDTE.Project)((list.GetValue(0)));
-			string sFilename = (string)prject.FileName;
+			project = (EnvDTE.Project)list.GetValue(0);
+			string sFilename = project.FileName;
 			//Get path
 			for(int i = sFilename.Length -1; i >= 0; i--)
 			{
@@ -140,7 +140,7 @@ namespace DorlaNix
 					break;
 				}
 			}
-			frmMain Main = new frmMain(prject,sFilename);
+			frmMain Main = new frmMain(project,sFilename);
 
 			// Exceptions from the dialog are shown in a message box and do not reach the host.
 			try

@@ -113,7 +113,6 @@ namespace DorlaNix
             this._previewSize = new Size(this.ClientSize.Width, this.ClientSize.Height);
             this._noPreviewSize = new Size(this.ClientSize.Width, this.pgCreate.Top - 1);
             EnablePreview(cConfiguration.Preview.Enabled);
-            cScreenRes res = new cScreenRes();
             this.InitControl();
         }
 

@@ -106,11 +106,10 @@ namespace DorlaNix.Create
                 connSql.Open();
                 //連動して
                 sdatableinfo.Fill(dstableInfo);
-                DataSet dstrowInfo = new DataSet();
                 // The second lookup opens the connection itself, so it is closed first. The name
                 // is the one sp_help gave in its first result set.
                 connSql.Close();
-                dstrowInfo=GetTableInfo(dstableInfo.Tables [0].Rows [0]["Name"].ToString(),"name");
+                DataSet dstrowInfo=GetTableInfo(dstableInfo.Tables [0].Rows [0]["Name"].ToString(),"name");
                 dstableInfo.Tables[0].Columns.Add("Id");
                 dstableInfo.Tables[0].Rows[0]["Id"] = dstrowInfo.Tables [0].Rows [0]["Id"];
             }
@@ -359,10 +358,9 @@ namespace DorlaNix.Create
             for (Int32 k = 0; k < alLo.Count; k++)
             {
                 DataRow row = dtResult.NewRow();
-                Logic.TableLogic.Collect.Local local = new Logic.TableLogic.Collect.Local();
                 // alLo must contain only Local items; anything else makes the cast throw, and that
                 // throw is outside the try.
-                local = (Logic.TableLogic.Collect.Local)alLo[k];
+                Logic.TableLogic.Collect.Local local = alLo[k];
                 row["ID"] = local.sID;
                 row["TableName_F"] = local.sTableName_F;
                 row["TableName_S"] = local.sTableName_S;

@@ -120,10 +120,9 @@ namespace DorlaNix.Logic.LogicShow.Component
 			{
                 // Each row is a string array; index 1 is shown in the list, while
                 // lstColumn_DragDrop and lstColumn_MouseMove also read indexes 0, 2 and 3.
-                string[] Columnname = new string[5];
-                Columnname = (string[])alItem[i];                
+                string[] Columnname = (string[])alItem[i];
 				
-				lstColumn.Items.Add(Columnname[1].ToString()) ;
+				lstColumn.Items.Add(Columnname[1]) ;
 			}
 		}
 
@@ -401,7 +400,7 @@ namespace DorlaNix.Logic.LogicShow.Component
 				// alTableItem and lstColumn.Items share indexes because BindItem adds one list
 				// entry per row in order, so the list index selects the same column's row here.
 				string[] item = (string[])alTableItem[this.indexOfItemUnderMouseToDrop];
-                lc.sTableName_S_KeyName = item[0].ToString();
+                lc.sTableName_S_KeyName = item[0];
                 //类型比较
                 if (Arr_str1[12] != item[2])
                 {

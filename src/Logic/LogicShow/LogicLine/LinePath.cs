@@ -36,10 +36,10 @@ namespace DorlaNix.Logic.LogicShow.LogicLine
 			Point Drag,Point Drop,int IndexDrag,int IndexDrop,
 			string DragTableName,string DropTableName,Local.eKeyIns keyins)
 		{
-			int k = 0;
-			int o = 0;
-			int c = 0;
-			int d = 0;
+			int FirstEnd_X = 0;
+			int FirstEnd_Y = 0;
+			int SecondEnd_X = 0;
+			int SecondEnd_Y = 0;
 			bool DragInLeft = false;
 			bool DropInLeft = false;
 
@@ -103,16 +103,16 @@ namespace DorlaNix.Logic.LogicShow.LogicLine
 			// The first end goes on the box's right edge when the box lies left of or level with
 			// the second one, or sits under 20 px from the form edge. Otherwise it goes 15 px left
 			// of the box, room for the 15 px stub. Y adds 28 and 4 to the row offset: a box at
-			// Y=100 with row offset 16 gives o = 148.
+			// Y=100 with row offset 16 gives FirstEnd_Y = 148.
 			if(FirstObj_X < SecondObj_X || FirstObj_X == SecondObj_X || FirstObj_X < 20)
 			{
-				k = FirstObj_X + FirstObj_Width;
-				o = FirstObj_Y + 28 + FirstTopIndex + 4;
+				FirstEnd_X = FirstObj_X + FirstObj_Width;
+				FirstEnd_Y = FirstObj_Y + 28 + FirstTopIndex + 4;
 			}
 			else if(FirstObj_X > SecondObj_X)
 			{
-				k =  FirstObj_X - 15;
-				o = FirstObj_Y + 28 + FirstTopIndex + 4;
+				FirstEnd_X =  FirstObj_X - 15;
+				FirstEnd_Y = FirstObj_Y + 28 + FirstTopIndex + 4;
 				DragInLeft = true;
 			}
 			// First or Double puts a "1" at the first end. Any other value puts the many mark
@@ -120,41 +120,41 @@ namespace DorlaNix.Logic.LogicShow.LogicLine
 			if(keyins == Local.eKeyIns.First || keyins == Local.eKeyIns.Double)
 			{
 				
-				CreateHorizontalLine(k,o,3,Color.Black,"One");
+				CreateHorizontalLine(FirstEnd_X,FirstEnd_Y,3,Color.Black,"One");
 			}
 			else
 			{
-				CreateHorizontalLine(k,o,3,Color.Black,"More");
+				CreateHorizontalLine(FirstEnd_X,FirstEnd_Y,3,Color.Black,"More");
 			}
 			
 			// The same side rule for the second box, with the roles swapped.
 			if(SecondObj_X < FirstObj_X || FirstObj_X == SecondObj_X || SecondObj_X < 20)
 			{
-				c = SecondObj_X + SecondObj_Width;
-				d = SecondObj_Y + 28 + SecondTopIndex + 4;
+				SecondEnd_X = SecondObj_X + SecondObj_Width;
+				SecondEnd_Y = SecondObj_Y + 28 + SecondTopIndex + 4;
 			}
 			else if(SecondObj_X > FirstObj_X)
 			{
-				c = SecondObj_X - 15;
-				d = SecondObj_Y + 28 + SecondTopIndex + 4;
+				SecondEnd_X = SecondObj_X - 15;
+				SecondEnd_Y = SecondObj_Y + 28 + SecondTopIndex + 4;
 				DropInLeft = true;
 			}
 
 			if(keyins == Local.eKeyIns.Second || keyins == Local.eKeyIns.Double)
 			{
-				CreateHorizontalLine(c,d,3,Color.Black,"One");
+				CreateHorizontalLine(SecondEnd_X,SecondEnd_Y,3,Color.Black,"One");
 			}
 			else
 			{
-				CreateHorizontalLine(c,d,3,Color.Black,"More");
+				CreateHorizontalLine(SecondEnd_X,SecondEnd_Y,3,Color.Black,"More");
 			}
 
 			//不知道为什么方向不对了
-			if(DragInLeft){k = k;}else{k += 15;}
-			if(DropInLeft){c = c;}else{c += 15;}
+			if(!DragInLeft){FirstEnd_X += 15;}
+			if(!DropInLeft){SecondEnd_X += 15;}
 			// The joining line starts at the outer end of each stub. Right-side stubs get their 15
 			// px added, and left-side stubs already start at their outer end.
-			CreatePointLine(k,o,c,d,1,Color.Black);
+			CreatePointLine(FirstEnd_X,FirstEnd_Y,SecondEnd_X,SecondEnd_Y,1,Color.Black);
 		}
 		/// <summary>
 		/// Draws a 15 px stub right of X, then the mark above it. Flag must be exactly "One" or
@@ -184,28 +184,24 @@ namespace DorlaNix.Logic.LogicShow.LogicLine
 		{
 			string szOne = "1";
 			Font fntPer = new Font("宋体",8, FontStyle.Bold);
-			SolidBrush s1 = new SolidBrush(Color.Black);
 			StringFormat drawFormat = new StringFormat ();
 			DrawString(szOne,Color.Black,X,Y,drawFormat,fntPer);
 			fntPer.Dispose();
-			s1.Dispose();
 			drawFormat.Dispose();
 		}
 
 		private void CreateMore(int X,int Y)
 		{
-			string szOne = "8";
+			string szMore = "8";
 			Font fntPer = new Font("宋体",8, FontStyle.Bold);
-			SolidBrush s1 = new SolidBrush(Color.Black);
 			StringFormat drawFormat = new StringFormat ();
 			// The "8" is turned a quarter round to mark the many end. The turn is made on the
 			// surface, as Mono draws no text for the vertical layout flag.
 			gDrawObj.TranslateTransform(X + fntPer.Height,Y);
 			gDrawObj.RotateTransform(90);
-			DrawString(szOne,Color.Black,0,0,drawFormat,fntPer);
+			DrawString(szMore,Color.Black,0,0,drawFormat,fntPer);
 			gDrawObj.ResetTransform();
 			fntPer.Dispose();
-			s1.Dispose();
 			drawFormat.Dispose();
 		}
 		private void CreatePointLine(int X_F,int Y_F,int X_S,int Y_S,float width,Color color)//draw

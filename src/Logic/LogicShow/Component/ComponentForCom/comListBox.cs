@@ -103,7 +103,7 @@ namespace DorlaNix.Logic.LogicShow.Component.ComponentForCom
             //clear all lines
             for (int j = 0; j < this.alLine.Count; j++)
             {
-                DorlaNix.Logic.TableLogic.Collect.Local local = (DorlaNix.Logic.TableLogic.Collect.Local)this.alLine[j];
+                DorlaNix.Logic.TableLogic.Collect.Local local = this.alLine[j];
                 //redraw new location network
                 string sTabRelTabName = local.sID;
                 // sID must contain '_'. For "Orders_Customers", part 0 is "Orders" (first table)
