@@ -8,7 +8,7 @@ namespace DorlaNix.Logic.LogicShow.LogicLine
 {
 
 	/// <summary>
-	/// LineCreator 的摘要说明。
+	/// LinePath 的摘要说明。
 	/// </summary>
 	public class LinePath : CreateLine
 	{
